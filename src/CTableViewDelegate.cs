@@ -62,6 +62,7 @@ public class CTableViewDelegate : MonoBehaviour
             this.Clear();
             this._TableViewData = pString;
             this.Save();
+            this._TableView.FillWithData(pString);
         }
     }
 

@@ -13,6 +13,8 @@ public class OnlineDataHandler : MonoBehaviour {
 	ServiceAPI sp;
 	ScoreBoardService scoreBoardService;
 	public string password = "password";
+	// The address pinged to check the connection.
+	public string pingAddress = "74.125.224.72";
 	private App42Response callBack = new App42Response();
 	
 	
@@ -66,7 +68,7 @@ public class OnlineDataHandler : MonoBehaviour {
 		bool thereIsConnection=true;
 		while(thereIsConnection)
 		{
-			Ping testPing = new Ping("74.125.224.72");
+			Ping testPing = new Ping(pingAddress);
 			timeTaken = 0;
 			while (!testPing.isDone)
 			{

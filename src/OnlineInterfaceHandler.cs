@@ -90,7 +90,7 @@ public class OnlineInterfaceHandler : MonoBehaviour
 															Receiver("====Check ur Internet Connection====",eONLINE_REQ_TYPE.NO_INTERNET_CONNECTION);
 														break;
 		case eONLINE_REQ_TYPE.GET_VALUE_FOR_KEY_FROM_SERVER:	if(OnlineSocialHandler.Instance.GetIsLoggedIn())
-																OnlineDataHandler.Instance.GetValueFromServer(str,strKeyValue);break;
+																Receiver(OnlineDataHandler.Instance.GetValueFromServer(str,strKeyValue).ToString(),eRequestType);break;
 		case eONLINE_REQ_TYPE.GET_TOP_RANKING_LIST:	if(OnlineSocialHandler.Instance.GetIsLoggedIn())
 													OnlineDataHandler.Instance.GetScoresFromList(OnlineSocialHandler.Instance.
 													                                             GetAppFriendsIdsWithCurrentUserId(),strKeyValue);break;

@@ -93,7 +93,7 @@ public class ScoreHandlerImplementation : MonoBehaviour
 	/// </param>
 	public string GetScoreDataFor( string pLeaderBoard )
 	{
-		JSONObject scoreData = mJSONObject.GetField( pLeaderBoard );
+		JSONObject scoreData = mJSONObject.GetField("Leaderboards").GetField( pLeaderBoard );
 		if( scoreData != null )
 			return scoreData.print();
 		return string.Empty;
@@ -110,7 +110,7 @@ public class ScoreHandlerImplementation : MonoBehaviour
 	/// </param>
 	public void PostScore( int pScore, string pLeaderBoardName )
 	{
-		JSONObject board = mJSONObject.GetField ( pLeaderBoardName );
+		JSONObject board = mJSONObject.GetField("Leaderboards").GetField ( pLeaderBoardName );
 		if( board != null )
 		{
 			JSONObject data = board.GetField("Data");
