@@ -72,7 +72,8 @@ namespace UnityEngine
                             f.SetValue(component, map[target]);
                     }
             foreach (MonoBehaviour behaviour in clone.GetComponentsInChildren<MonoBehaviour>())
-                Engine.Call(behaviour, "Awake");
+                if (behaviour.gameObject.activeInHierarchy)
+                    Engine.Call(behaviour, "Awake");
             return clone;
         }
 
@@ -125,6 +126,7 @@ namespace UnityEngine
         public bool activeInHierarchy { get { return mActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { mActive = value; }
 
+        // Every object here can be drawn, so a renderer is added where none is yet.
         public Renderer renderer { get { return GetComponent<Renderer>() ?? AddComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
@@ -160,6 +162,7 @@ namespace UnityEngine
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
+        // Every object here can be drawn, so a renderer is added where none is yet.
         public Renderer renderer { get { return gameObject.renderer; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
