@@ -131,10 +131,11 @@ public class OnlineSocialHandler : MonoBehaviour
 		List<UserData> rows = new List<UserData>();
 		foreach (ScoreData score in scores)
 		{
+			JSONObject player = mPlayers[score._ScoreUserId];
 			UserData row = new UserData();
 			row._UserId = score._ScoreUserId;
-			row._UserName = mPlayers[row._UserId].GetField("name").str;
-			row._UserPicture = mPlayers[row._UserId].GetField("picture").str;
+			row._UserName = player.GetField("name").str;
+			row._UserPicture = player.GetField("picture").str;
 			row._Score = score._Score;
 			row._Rank = rows.Count + 1;
 			rows.Add(row);
