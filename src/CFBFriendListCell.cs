@@ -131,9 +131,9 @@ public class CFBFriendListCell : CCell
             {
                 Vector3 touchPoint = this._TableViewCam.camera.ScreenToWorldPoint(Input.mousePosition);
                 // are we in bounds of the xy camera view rectangle?
-                if (touchPoint.x > this._TableViewCam.camera.transform.position.x - this._TableViewCam.camera.orthographicSize)
+                if (touchPoint.x > this._TableViewCam.camera.transform.position.x - this._TableViewCam.camera.orthographicSize * this._TableViewCam.camera.aspect)
                 {
-                    if (touchPoint.x < this._TableViewCam.camera.transform.position.x + this._TableViewCam.camera.orthographicSize)
+                    if (touchPoint.x < this._TableViewCam.camera.transform.position.x + this._TableViewCam.camera.orthographicSize * this._TableViewCam.camera.aspect)
                     {
                         if (touchPoint.y > this._TableViewCam.camera.transform.position.y - this._TableViewCam.camera.orthographicSize)
                         {

@@ -32,7 +32,9 @@ namespace UnityEngine
 
         public static Camera main { get { Camera[] cameras = FindObjectsOfType<Camera>(); return cameras.Length > 0 ? cameras[0] : null; } }
 
-        Vector3 HalfView() { return new Vector3(orthographicSize * pixelWidth / pixelHeight, orthographicSize, 1); }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+
+        Vector3 HalfView() { return new Vector3(orthographicSize * aspect, orthographicSize, 1); }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
