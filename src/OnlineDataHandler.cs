@@ -33,7 +33,7 @@ public class OnlineDataHandler : MonoBehaviour {
 				controllerObj.name = "OnlineDataHandler";
 				mInstance = controllerObj.AddComponent<OnlineDataHandler>();
 				DontDestroyOnLoad (controllerObj);
-				mInstance.GetComponent<OnlineDataHandler>().InitializeAppHQ("YOUR_APP42_API_KEY", "YOUR_APP42_SECRET_KEY");
+				mInstance.InitializeApp42("YOUR_APP42_API_KEY", "YOUR_APP42_SECRET_KEY");
 			}
 			
 			return mInstance;			
@@ -45,12 +45,12 @@ public class OnlineDataHandler : MonoBehaviour {
 	}
 	
 	
-	public void InitializeAppHQ(string strAppHQappId, string strAppHQappSecretKey)
+	public void InitializeApp42(string strApp42AppId, string strApp42AppSecretKey)
 	{
 		// This callback is installed process-wide. Every HTTPS request made through
 		// ServicePointManager then accepts only certificates with no policy errors.
 		ServicePointManager.ServerCertificateValidationCallback=new RemoteCertificateValidationCallback(Validator);
-		sp = new ServiceAPI(strAppHQappId, strAppHQappSecretKey);
+		sp = new ServiceAPI(strApp42AppId, strApp42AppSecretKey);
 	}
 	//Called To Send Score
 	public void UpdateValueToServer(double score, string strKey , string strCurrentUserId)
@@ -122,11 +122,11 @@ public class OnlineDataHandler : MonoBehaviour {
 			
 			if(game.GetScoreList().Count>0)
 			{
-				string sval= game.GetScoreList()[0].GetScoreId();
-				Debug.Log("ScoreId="+sval+"Value="+game.GetScoreList()[0].GetValue());
+				string scoreId= game.GetScoreList()[0].GetScoreId();
+				Debug.Log("ScoreId="+scoreId+"Value="+game.GetScoreList()[0].GetValue());
 				if(score>game.GetScoreList()[0].GetValue())
 				{
-					scoreBoardService.EditScoreValueById (sval,score);	
+					scoreBoardService.EditScoreValueById (scoreId,score);	
 					OnlineInterfaceHandler.Instance.Receiver("",eONLINE_REQ_TYPE.UPDATE_VALUE_TO_SERVER);
 				}
 				else
@@ -170,7 +170,7 @@ public class OnlineDataHandler : MonoBehaviour {
 	/// </summary>
 	public int GetValueFromServer(string id , string key)
 	{
-		int strScore=0;
+		int score=0;
 		try 
 		{
 			Debug.Log("=-GetValue-=");
@@ -179,16 +179,16 @@ public class OnlineDataHandler : MonoBehaviour {
 			
 			if(game.GetScoreList() != null )
 			{
-				IList<Game.Score> strlist=game.GetScoreList();
-				if(strlist.Count>0)
-					strScore=(int)strlist[0].GetValue();
+				IList<Game.Score> scoreList=game.GetScoreList();
+				if(scoreList.Count>0)
+					score=(int)scoreList[0].GetValue();
 			}
 		} 
 		catch (System.Exception ex) 
 		{
 			Debug.Log("SaveScore"+ex.ToString());
 		}
-		return strScore;
+		return score;
 	}
 	
 	/// <summary>
