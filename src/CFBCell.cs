@@ -3,8 +3,7 @@ using UnityEngine;
 
 public class CFBCell : CCell
 {
-    private FBKit.JSONObject
-        _jsonObject;
+    private FBKit.JSONObject _jsonObject;
 
     private string mImageURL = string.Empty;
 

@@ -3,8 +3,7 @@ using UnityEngine;
 
 public class CFBFriendListCell : CCell
 {
-    private FBKit.JSONObject
-        _jsonObject;
+    private FBKit.JSONObject _jsonObject;
 
     private string mImageURL = string.Empty;
 
@@ -119,9 +118,7 @@ public class CFBFriendListCell : CCell
     {
         // turn the touch coordinates into world coordinates on the camera's near clip plane
         RaycastHit hit;
-        Ray ray;
-
-        ray = this._TableViewCam.camera.ScreenPointToRay(Input.mousePosition);
+        Ray ray = this._TableViewCam.camera.ScreenPointToRay(Input.mousePosition);
 
         // 1000 is the maximum ray length in world units.
         if (Physics.Raycast(ray, out hit, 1000))
@@ -141,27 +138,23 @@ public class CFBFriendListCell : CCell
                             {
                                 if (hit.collider.name == "AcceptBtn")
                                 {
-                                    GameObject temp;
-                                    temp = hit.collider.gameObject;
                                     // The button must be a direct child of the cell, because
                                     // GetComponent below looks for CFBFriendListCell on this
                                     // parent.
-                                    temp = temp.transform.parent.gameObject;
+                                    GameObject cell = hit.collider.transform.parent.gameObject;
                                     // Matching is by user id, not by object, so any cell with the
                                     // same id also responds.
-                                    if (temp.GetComponent<CFBFriendListCell>()._CellUserId == this._CellUserId)
+                                    if (cell.GetComponent<CFBFriendListCell>()._CellUserId == this._CellUserId)
                                     {
-                                        print(temp.GetComponent<CFBFriendListCell>()._CellUserId);
+                                        print(cell.GetComponent<CFBFriendListCell>()._CellUserId);
                                     }
                                 }
                                 else if (hit.collider.name == "InviteBtn")
                                 {
-                                    GameObject temp;
-                                    temp = hit.collider.gameObject;
-                                    temp = temp.transform.parent.gameObject;
-                                    if (temp.GetComponent<CFBFriendListCell>()._CellUserId == this._CellUserId)
+                                    GameObject cell = hit.collider.transform.parent.gameObject;
+                                    if (cell.GetComponent<CFBFriendListCell>()._CellUserId == this._CellUserId)
                                     {
-                                        print(temp.GetComponent<CFBFriendListCell>()._CellUserId);
+                                        print(cell.GetComponent<CFBFriendListCell>()._CellUserId);
                                     }
                                 }
                             }
