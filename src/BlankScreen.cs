@@ -39,12 +39,11 @@ public class BlankScreen : GUIItemsManager
     /// </summary>
     public override void OnSelectedEvent(GUIItem item)
     {
-        eGUI_ITEMS_MANAGER_STATE state = this.meState;
-        if (state != eGUI_ITEMS_MANAGER_STATE.Settled)
+        if (this.meState != eGUI_ITEMS_MANAGER_STATE.Settled)
         {
             return;
         }
-        if (!(this._screenManager != null))
+        if (this._screenManager == null)
         {
             return;
         }

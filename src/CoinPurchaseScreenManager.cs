@@ -46,11 +46,11 @@ public class CoinPurchaseScreenManager : GUIItemsManager
     {
         // Alpha flips direction only at exactly 1 or 0; MoveTowards lands on those values exactly,
         // so the pulse alternates fading out over 0.5 s and in over about 0.33 s.
-        if (this._removeAdsText.color.a.Equals(1f))
+        if (this._removeAdsText.color.a == 1f)
         {
             this.isTrue = true;
         }
-        else if (this._removeAdsText.color.a.Equals(0f))
+        else if (this._removeAdsText.color.a == 0f)
         {
             this.isTrue = false;
         }
@@ -62,9 +62,9 @@ public class CoinPurchaseScreenManager : GUIItemsManager
         }
         else
         {
-            Color color2 = this._removeAdsText.color;
-            color2.a = Mathf.MoveTowards(color2.a, 1f, 3f * Time.deltaTime);
-            this._removeAdsText.color = color2;
+            Color color = this._removeAdsText.color;
+            color.a = Mathf.MoveTowards(color.a, 1f, 3f * Time.deltaTime);
+            this._removeAdsText.color = color;
         }
         // Back is ignored until the entry animation finishes, and cleared after one press so
         // repeated presses do not reload the screen.
