@@ -5,7 +5,6 @@ using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.game;
 
 [Serializable]
-
 public class App42Response : App42CallBack
 {
     public App42Response() { }
@@ -20,18 +19,17 @@ public class App42Response : App42CallBack
       
 		UnityEngine.Debug.Log("====App42Response===Success===");
         Game game = obj as Game;
-        IList<ScoreData> DataList=new List<ScoreData>();
+        IList<ScoreData> dataList=new List<ScoreData>();
         UnityEngine.Debug.Log("==data.scoreList.Count=="+game.scoreList.Count);
 		for (int i = 0; i < game.scoreList.Count; i++)
 		{
-            ScoreData data;
-			data = new ScoreData();
+            ScoreData data = new ScoreData();
             data._ScoreUserId = game.GetScoreList()[i].GetUserName();
             data._Score = game.GetScoreList()[i].GetValue();
-            DataList.Add(data);
+            dataList.Add(data);
             UnityEngine.Debug.Log("==data._ScoreUserId==" + data._ScoreUserId);
 		}
-        OnlineSocialHandler.Instance.SetSortedListofAppFriends(DataList);
+        OnlineSocialHandler.Instance.SetSortedListofAppFriends(dataList);
     }
 
 		

@@ -19,8 +19,7 @@ namespace FBKit
 		
 		public static JSONObject decode(string encodedStr)
 		{
-			JSONObject decoded = new JSONObject(encodedStr);
-			return decoded;
+			return new JSONObject(encodedStr);
 		}
 		
 		/// <summary>
@@ -70,10 +69,9 @@ namespace FBKit
 				else
 				{
 					// Every non-bool primitive is stored as a double.
-					double item = System.Convert.ToDouble(o);
 					jsonObject = new JSONObject();
 					jsonObject.type = JSONObject.Type.NUMBER;
-					jsonObject.n = item;
+					jsonObject.n = System.Convert.ToDouble(o);
 				}
 			}
 			

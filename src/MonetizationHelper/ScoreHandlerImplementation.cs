@@ -125,9 +125,7 @@ public class ScoreHandlerImplementation : MonoBehaviour
 			newScoreData.AddField ("Rank", 0);
 
 			//Generate time stamp
-			string dateString;
-			DateTime theTime = DateTime.Now;
-			dateString = theTime.ToString("HH:mm yyyy-MM-dd");
+			string dateString = DateTime.Now.ToString("HH:mm yyyy-MM-dd");
 			newScoreData.AddField("Date",dateString);
 
 			bool isDescending = board.GetField ("Descending").b;
